@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part: loads the scenes that Scenes builds, runs frames of a fixed length and
+/// hands on a player's taps and presses, then shows what the screen holds.
+/// </summary>
+public static class Host {
+
+	public const float FrameLength = 0.02f;
+
+	public const string Help = @"Commands, one a line:
+  tap X Y           a touch at screen pixel X Y (800 x 480, origin bottom left) for one frame, then 9 more frames
+                    world x = (X - 400) / 80, world y = (Y - 240) / 80; the board spans X 136..664, Y 24..376;
+                    seats PS1..PS4 at X 56, PS5..PS8 at X 744, with Y 336, 256, 176, 96
+  press NAME [ARG]  press a button or flip a toggle of the current scene (listed under 'button' and 'toggle')
+  wait SECONDS      let that much game time pass
+  help              this text";
+
+	/// <summary>A fresh start of the game at the given scene.</summary>
+	public static void Start (string scene) {
+		Engine.Reset ();
+		Engine.buildScene = Scenes.Build;
+		Application.LoadLevel (scene);
+		Engine.Frame (FrameLength);
+	}
+
+	public static void Wait (float seconds) {
+		for (int i = (int)Math.Round (seconds / FrameLength); i > 0 && !Application.isQuit; i--)
+			Engine.Frame (FrameLength);
+	}
+
+	public static void Tap (float x, float y) {
+		Touch touch = new Touch ();
+		touch.position = new Vector2 (x, y);
+		Input.touches = new Touch[] { touch };
+		Engine.Frame (FrameLength);
+		Input.touches = new Touch[0];
+		Wait (9 * FrameLength);
+	}
+
+	/// <summary>
+	/// Presses an active button, or flips an active toggle and runs its handler, in one frame.
+	/// </summary>
+	public static bool Press (string name, string arg = null) {
+		foreach (GameObject go in Engine.Objects ()) {
+			if (go.name != name || !go.activeInHierarchy)
+				continue;
+			Button button = go.GetComponent<Button> ();
+			Toggle toggle = go.GetComponent<Toggle> ();
+			if (button != null) {
+				button.onClick.Invoke (arg);
+				Engine.Frame (FrameLength);
+				return true;
+			}
+			if (toggle != null) {
+				toggle.isOn = !toggle.isOn;
+				toggle.onValueChanged.Invoke (arg);
+				Engine.Frame (FrameLength);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>What a player sees and hears, one line a thing; what was heard is told once.</summary>
+	public static List<string> Screen () {
+		List<string> lines = new List<string> ();
+		lines.Add ("scene " + Application.loadedLevelName);
+		foreach (GameObject go in Engine.Objects ()) {
+			if (!go.activeInHierarchy)
+				continue;
+			Text text = go.GetComponent<Text> ();
+			TextMesh mesh = go.GetComponent<TextMesh> ();
+			SpriteRenderer sprite = go.GetComponent<SpriteRenderer> ();
+			if (text != null && text.enabled)
+				lines.Add ("text " + go.name + ": " + text.text + (text.color.Equals (Color.white) ? "" : " (" + text.color + ")"));
+			if (mesh != null && go.GetComponent<MeshRenderer> ().enabled)
+				lines.Add ("text " + go.name + ": " + mesh.text + (mesh.color.Equals (Color.white) ? "" : " (" + mesh.color + ")"));
+			if (sprite != null && sprite.sprite != null)
+				lines.Add ("sprite " + go.name + ": " + sprite.sprite.name);
+			if (go.GetComponent<Button> () != null)
+				lines.Add ("button " + go.name);
+			if (go.GetComponent<Toggle> () != null)
+				lines.Add ("toggle " + go.name + ": " + (go.GetComponent<Toggle> ().isOn ? "on" : "off"));
+		}
+		if (SoundManager.instance != null) {
+			AudioSource music = SoundManager.instance.musicSource;
+			lines.Add ("music " + (music.clip == null ? "none" : music.clip.name) + (music.mute ? " muted" : "") + ", effects" + (SoundManager.instance.efxSource.mute ? " muted" : " on"));
+		}
+		foreach (string heard in Application.record)
+			lines.Add ("heard " + heard);
+		Application.record.Clear ();
+		return lines;
+	}
+
+	public static void Main () {
+		Start (Scenes.First);
+		Console.WriteLine (string.Join ("\n", Screen ()));
+		string line;
+		while (!Application.isQuit && (line = Console.ReadLine ()) != null) {
+			string[] words = line.Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			Console.WriteLine ("> " + line);
+			if (words [0] == "tap" && words.Length == 3)
+				Tap (float.Parse (words [1], CultureInfo.InvariantCulture), float.Parse (words [2], CultureInfo.InvariantCulture));
+			else if (words [0] == "press" && words.Length >= 2) {
+				if (!Press (words [1], words.Length > 2 ? words [2] : null))
+					Console.WriteLine ("no button or toggle '" + words [1] + "' shows here");
+			} else if (words [0] == "wait" && words.Length == 2)
+				Wait (float.Parse (words [1], CultureInfo.InvariantCulture));
+			else {
+				Console.WriteLine (Help);
+				continue;
+			}
+			Console.WriteLine (string.Join ("\n", Screen ()));
+		}
+	}
+}
