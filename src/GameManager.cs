@@ -182,11 +182,13 @@ public class GameManager : MonoBehaviour
         kratipScript.KratipSetup();
         playerScript.PlayerSetup();
 
-        isSit = true;
-
         // The saved coin count replaces whatever PlayerSetup gave ownPlayer. It must come before
         // UpdatePlayUI, which reads the balance to pick the chip level.
         playerScript.ownPlayer.chips = DataManager.GetPlayerCoin();
+
+        // The player starts seated in seat 1, as a tap on that seat would sit them.
+        playerScript.Sit(1, playerScript.ownPid);
+        isSit = playerScript.isSit;
         txtPlayerCoin.text = playerScript.ownPlayer.chips.ToString("N0");
 
         levelChip = DataManager.GetChipLevel();
@@ -247,6 +249,9 @@ public class GameManager : MonoBehaviour
         kratipScript.goDiceShow3.GetComponent<SpriteRenderer>().sprite = dices[numRnd3].image;
 
         boardScript.CalculateResult(resultValues);
+        boardScript.CountPointResult(resultValues);
+        boardScript.CheckResultCallText();
+        kratipScript.txtResult.text = boardScript.resultCallText;
 
         kratipScript.currentResult.rstDice1.GetComponent<SpriteRenderer>().sprite = dices[numRnd1].imgShow;
         kratipScript.currentResult.rstDice2.GetComponent<SpriteRenderer>().sprite = dices[numRnd2].imgShow;
