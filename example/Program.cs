@@ -20,12 +20,12 @@ public static class Host {
   wait SECONDS      let that much game time pass
   help              this text";
 
-	/// <summary>A fresh start of the game at the given scene.</summary>
+	/// <summary>A fresh start of the game at the given scene: the frame that loads it, and its first.</summary>
 	public static void Start (string scene) {
 		Engine.Reset ();
 		Engine.buildScene = Scenes.Build;
 		Application.LoadLevel (scene);
-		Engine.Frame (FrameLength);
+		Wait (2 * FrameLength);
 	}
 
 	public static void Wait (float seconds) {

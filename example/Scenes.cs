@@ -163,7 +163,7 @@ public static class Scenes {
 	}
 
 	static KratipManager.ResultDice ResultRow (string name, Transform parent) {
-		return new KratipManager.ResultDice (Picture (name + "a", parent, null), Picture (name + "b", parent, null), Picture (name + "c", parent, null));
+		return new KratipManager.ResultDice (Picture (name + " 1", parent, null), Picture (name + " 2", parent, null), Picture (name + " 3", parent, null));
 	}
 
 	static GameObject SoundObject () {

@@ -403,6 +403,7 @@ public class GameManager : MonoBehaviour
         boardScript.ClearChipsFromChannel();
 
         totalPayChips = 0;
+        pPayChipList.Clear();
     }
 
     public void PlayShakeSound()
