@@ -14,7 +14,7 @@ namespace GoogleMobileAds.Api
 	}
 
 	public enum AdSize { Banner }
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Bottom }
 
 	public class BannerView
 	{

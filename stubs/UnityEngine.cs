@@ -25,11 +25,7 @@ namespace UnityEngine
 		public override int GetHashCode () { return base.GetHashCode (); }
 
 		public static void Destroy (Object obj) { Engine.Destroy (obj); }
-		public static void DontDestroyOnLoad (Object obj)
-		{
-			GameObject go = obj is Component ? ((Component)obj).gameObject : (GameObject)obj;
-			go.keep = true;
-		}
+		public static void DontDestroyOnLoad (Object obj) { ((GameObject)obj).keep = true; }
 		public static Object Instantiate (Object original) { return Engine.Instantiate ((GameObject)original); }
 	}
 
