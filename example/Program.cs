@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,24 +21,30 @@ public static class Host {
   wait SECONDS      let that much game time pass
   help              this text";
 
-	/// <summary>A fresh start of the game at the given scene: the frame that loads it, and its first.</summary>
+	/// <summary>A fresh start of the game at the given scene.</summary>
 	public static void Start (string scene) {
 		Engine.Reset ();
 		Engine.buildScene = Scenes.Build;
 		Application.LoadLevel (scene);
-		Wait (2 * FrameLength);
+		Step ();
+	}
+
+	// A scene loaded at the end of a frame starts in the next one, before the player sees it.
+	static void Step () {
+		if (Engine.Frame (FrameLength))
+			Engine.Frame (FrameLength);
 	}
 
 	public static void Wait (float seconds) {
 		for (int i = (int)Math.Round (seconds / FrameLength); i > 0 && !Application.isQuit; i--)
-			Engine.Frame (FrameLength);
+			Step ();
 	}
 
 	public static void Tap (float x, float y) {
 		Touch touch = new Touch ();
 		touch.position = new Vector2 (x, y);
 		Input.touches = new Touch[] { touch };
-		Engine.Frame (FrameLength);
+		Step ();
 		Input.touches = new Touch[0];
 		Wait (9 * FrameLength);
 	}
@@ -53,20 +60,20 @@ public static class Host {
 			Toggle toggle = go.GetComponent<Toggle> ();
 			if (button != null) {
 				button.onClick.Invoke (arg);
-				Engine.Frame (FrameLength);
+				Step ();
 				return true;
 			}
 			if (toggle != null) {
 				toggle.isOn = !toggle.isOn;
 				toggle.onValueChanged.Invoke (arg);
-				Engine.Frame (FrameLength);
+				Step ();
 				return true;
 			}
 		}
 		return false;
 	}
 
-	/// <summary>What a player sees and hears, one line a thing; what was heard is told once.</summary>
+	/// <summary>What a player sees and hears, one line a thing; each event since the last look once.</summary>
 	public static List<string> Screen () {
 		List<string> lines = new List<string> ();
 		lines.Add ("scene " + Application.loadedLevelName);
@@ -91,8 +98,8 @@ public static class Host {
 			AudioSource music = SoundManager.instance.musicSource;
 			lines.Add ("music " + (music.clip == null ? "none" : music.clip.name) + (music.mute ? " muted" : "") + ", effects" + (SoundManager.instance.efxSource.mute ? " muted" : " on"));
 		}
-		foreach (string heard in Application.record)
-			lines.Add ("heard " + heard);
+		foreach (string done in Application.record.Distinct ())
+			lines.Add ("event " + done);
 		Application.record.Clear ();
 		return lines;
 	}

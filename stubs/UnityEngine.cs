@@ -273,7 +273,7 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName;
 		public static bool isQuit;
-		// What the game did that a player would see or hear beyond the objects: sounds, ads, URLs.
+		// What the game did beyond what its objects hold: scenes loaded, sounds, ads, URLs, quit.
 		public static List<string> record = new List<string> ();
 
 		public static void LoadLevel (string name) { Engine.pendingLevel = name; }
@@ -356,7 +356,8 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 		}
 
-		public static void Frame (float deltaTime)
+		/// <summary>Runs one frame; true when a scene was loaded at its end.</summary>
+		public static bool Frame (float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
@@ -373,7 +374,9 @@ namespace UnityEngine
 					invokes.Remove (c);
 					if (!c.target.destroyed) Call (c.target, c.method);
 				}
-			if (pendingLevel != null) LoadPending ();
+			if (pendingLevel == null) return false;
+			LoadPending ();
+			return true;
 		}
 
 		static void LoadPending ()
@@ -385,6 +388,7 @@ namespace UnityEngine
 			buildScene (level);
 			building = false;
 			Application.loadedLevelName = level;
+			Application.record.Add ("scene " + level);
 			foreach (GameObject go in roots.ToArray ()) AwakeTree (go);
 		}
 

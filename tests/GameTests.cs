@@ -9,11 +9,8 @@ public class GameTests {
 	public void Login_leads_through_loading_and_lobby_to_the_table () {
 		Host.Start (Scenes.First);
 		Host.Press ("login");
-		Assert.Equal ("loadingScene", Application.loadedLevelName);
-		Host.Wait (0.1f);
-		Assert.Equal ("lobbyScene", Application.loadedLevelName);
 		Host.Press ("play");
-		Assert.Equal ("11Hilo", Application.loadedLevelName);
+		Assert.Equal (new[] { "scene loadingScene", "scene lobbyScene", "scene 11Hilo" }, Application.record.Where (r => r.StartsWith ("scene ")).Skip (1));
 		Assert.True (GameManager.instance != null);
 	}
 
