@@ -49,6 +49,8 @@ public class GameFunction : MonoBehaviour
 		isManual = val == 1 ? true : false;
 		mnTimer = DataManager.GetOpenTimer ();
 		chipLevel = DataManager.GetChipLevel ();
+		valMusic = DataManager.GetValBGMusic ();
+		valEfSound = DataManager.GetValEFSound ();
 		int panelId = ApplicationModel.PanelShow;
 		SwitchPanel (panelId);
 		// Starts hidden; Update shows it when a rewarded video is ready.
@@ -61,8 +63,6 @@ public class GameFunction : MonoBehaviour
 		} else {
 			btnRateUs.gameObject.SetActive (true);
 		}
-		valMusic = DataManager.GetValBGMusic ();
-		valEfSound = DataManager.GetValEFSound ();
 		LoadBgMusic ();
 		LoadAdmobBanner ();
 	}

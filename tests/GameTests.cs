@@ -49,13 +49,17 @@ public class GameTests {
 		Assert.Equal ("lobbyScene", Application.loadedLevelName);
 		Assert.Equal (new[] { "banner hidden", "banner destroyed" }, Application.record.Where (r => r.StartsWith ("banner")).Skip (1));
 
-		ApplicationModel.PanelShow = 4;
+		ApplicationModel.PanelShow = 3;
 		try {
 			Host.Start ("MainScene");
 		} finally {
 			ApplicationModel.PanelShow = 0;
 		}
-		Assert.True (Play.Shows ("exitPanel") && !Play.Shows ("mainPanel"));
+		Assert.True (Play.Shows ("settingsPanel") && !Play.Shows ("mainPanel"));
+		Assert.True (Play.Obj ("music").GetComponent<UnityEngine.UI.Toggle> ().isOn);
+		Host.Press ("back");
+		Host.Press ("exit");
+		Assert.True (Play.Shows ("exitPanel"));
 		Host.Press ("quit");
 		Assert.True (Application.isQuit);
 	}
