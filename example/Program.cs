@@ -83,16 +83,17 @@ public static class Host {
 			Text text = go.GetComponent<Text> ();
 			TextMesh mesh = go.GetComponent<TextMesh> ();
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer> ();
+			Toggle toggle = go.GetComponent<Toggle> ();
 			if (text != null && text.enabled)
-				lines.Add ("text " + go.name + ": " + text.text + (text.color.Equals (Color.white) ? "" : " (" + text.color + ")"));
+				lines.Add (TextLine (go, text.text, text.color));
 			if (mesh != null && go.GetComponent<MeshRenderer> ().enabled)
-				lines.Add ("text " + go.name + ": " + mesh.text + (mesh.color.Equals (Color.white) ? "" : " (" + mesh.color + ")"));
+				lines.Add (TextLine (go, mesh.text, mesh.color));
 			if (sprite != null && sprite.sprite != null)
 				lines.Add ("sprite " + go.name + ": " + sprite.sprite.name);
 			if (go.GetComponent<Button> () != null)
 				lines.Add ("button " + go.name);
-			if (go.GetComponent<Toggle> () != null)
-				lines.Add ("toggle " + go.name + ": " + (go.GetComponent<Toggle> ().isOn ? "on" : "off"));
+			if (toggle != null)
+				lines.Add ("toggle " + go.name + ": " + (toggle.isOn ? "on" : "off"));
 		}
 		if (SoundManager.instance != null) {
 			AudioSource music = SoundManager.instance.musicSource;
@@ -102,6 +103,10 @@ public static class Host {
 			lines.Add ("event " + done);
 		Application.record.Clear ();
 		return lines;
+	}
+
+	static string TextLine (GameObject go, string text, Color color) {
+		return "text " + go.name + ": " + text + (color.Equals (Color.white) ? "" : " (" + color + ")");
 	}
 
 	public static void Main () {
