@@ -129,6 +129,7 @@ public static class Scenes {
 			dice.imgShow = Art ("dice" + (i + 1) + " small");
 			board.allDice [i] = dice;
 			board.spResultBlackBlocks [i] = Picture ("block" + (i + 1), t, Art ("black"));
+			board.spResultBlackBlocks [i].SetActive (false);
 		}
 		board.resultCallTextList = new string[] { "CDE", "DEF", "high", "AC BC C", "call4", "call5", "FEC", "FEB", "low", "call9", "ABC" };
 

@@ -391,7 +391,7 @@ public class GameManager : MonoBehaviour
 
     public void ClearBoard()
     {
-      if(!isSit)
+      if(!isSit || isOpenKT)
         {
             return;
         }

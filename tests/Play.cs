@@ -74,6 +74,12 @@ static class Play {
 		return Faces ("die");
 	}
 
+	/// <summary>Exactly the result blocks of the faces the roll lacks show.</summary>
+	public static void AbsentFacesShowBlocks (int[] faces) {
+		for (int face = 1; face <= 6; face++)
+			Assert.Equal (!faces.Contains (face), Shows ("block" + face));
+	}
+
 	public static int[] Faces (string row) {
 		return new[] { "1", "2", "3" }.Select (i => Obj (row + i).GetComponent<SpriteRenderer> ().sprite.name [4] - '0').ToArray ();
 	}

@@ -62,7 +62,7 @@ public class TableTests {
 		Assert.False (Play.Open ());
 		Host.Press ("open");
 		Assert.False (Play.Shows ("open"));
-		Play.Roll ();
+		Play.AbsentFacesShowBlocks (Play.Roll ());
 		Host.Wait (3.9f);
 		Assert.False (Play.Shows ("close"));
 		Host.Wait (0.2f);
@@ -97,6 +97,8 @@ public class TableTests {
 		Play.Roll ();
 		int coins = Play.Coins ();
 		Play.Bet (3);
+		Host.Press ("clear");
+		Assert.Equal (coins, Play.Coins ());
 		Assert.True (Play.Until (() => !Play.Open ()));
 		Play.Bet (3);
 		Assert.False (Play.Shows ("slot3"));
@@ -116,8 +118,7 @@ public class TableTests {
 			Assert.Equal (pays > 0 ? "+" + (pays - 1000) : "-1000", Play.Text ("slot" + id + " total"));
 			Assert.Equal (pays > 0 ? Color.green : Color.red, Play.Obj ("slot" + id + " total").GetComponent<TextMesh> ().color);
 		}
-		for (int face = 1; face <= 6; face++)
-			Assert.Equal (!faces.Contains (face), Play.Shows ("block" + face));
+		Play.AbsentFacesShowBlocks (faces);
 		int profit = won - 9000;
 		Assert.Equal (profit > 0 ? "Win +" + profit.ToString ("N0") : profit < 0 ? "Lose -" + (-profit).ToString ("N0") : "Draw", Play.Text ("profit"));
 		Assert.Equal (1000 + won, Play.Coins ());
