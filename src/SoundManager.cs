@@ -26,9 +26,7 @@ public class SoundManager : MonoBehaviour {
 
 	// Plays one of the clips, chosen at random.
 	public void RandomizeSfx (params AudioClip[] clips) {
-		int randomIndex = Random.Range (0, clips.Length);
-		efxSource.clip = clips [randomIndex];
-		efxSource.Play ();
+		PlaySingle (clips [Random.Range (0, clips.Length)]);
 	}
 
 	public void PlayBGMusic (AudioClip clip) {
