@@ -140,7 +140,7 @@ public class BoardManager : MonoBehaviour
 		if(rc > 0)
 		{
 			rc = channelBoard[id].pChips -= chips;
-			channelBoard[id].textChips.text = rc.ToString();
+			channelBoard[id].textChips.text = GetBoardStringFormat( rc );
 			//deactivate channel when < 0
 			if(rc <= 0)
 			{
