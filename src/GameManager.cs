@@ -43,6 +43,8 @@ public class GameManager : MonoBehaviour
     private int noSlot = 0;
     private int[] resultValues = new int[3];
     private bool isOpenKT = false;
+    // Set by CloseAndClear and unset by the roll, so the close runs once in its second.
+    private bool isCleared = false;
 
     private int totalPayChips = 0;
 
@@ -331,6 +333,7 @@ public class GameManager : MonoBehaviour
         kratipScript.OpenKratip();
 
         isOpenKT = true;
+        isCleared = false;
 
         if (isSit)
         {
@@ -446,6 +449,7 @@ public class GameManager : MonoBehaviour
         }
 
         isOpenKT = false;
+        isCleared = true;
 
         timeLeftClose = DataManager.timeToCloseKT;
         timeLeftOpen = DataManager.timeToOpenKT;
@@ -642,7 +646,7 @@ public class GameManager : MonoBehaviour
             kratipScript.goDiceShow2.GetComponent<SpriteRenderer>().sprite = dices[3].image;
             kratipScript.goDiceShow3.GetComponent<SpriteRenderer>().sprite = dices[3].image;
         }
-        else if (roundNum % maxTime == 0)
+        else if (roundNum % maxTime == 0 && !isCleared)
         {
             CloseAndClear(); 
         }

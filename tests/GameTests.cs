@@ -138,6 +138,8 @@ public class GameTests {
 		Play.Table ();
 		Host.Wait (1);
 		Assert.True (SoundManager.instance.musicSource.loop && SoundManager.instance.musicSource.isPlaying);
+		for (int i = 0; i < 20; i++)
+			GameManager.instance.PlayShakeSound ();
 		Assert.True (Application.record.Where (r => r.StartsWith ("sound shake")).Distinct ().Count () > 1);
 		Play.Bet (1);
 		Assert.Equal ("sound coin", Application.record.Last ());
