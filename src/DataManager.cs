@@ -50,9 +50,7 @@ public class DataManager : MonoBehaviour {
 	//high score getter / setter
 	public static int GetHighScore()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefHighScore );
-		return val;
+		return PlayerPrefs.GetInt( keyPrefHighScore );
 	}
 	public static void SaveHighScore( int score )
 	{
@@ -62,8 +60,7 @@ public class DataManager : MonoBehaviour {
 	//player coin getter / setter
 	public static int GetPlayerCoin()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefPlayerCoin );
+		int val = PlayerPrefs.GetInt( keyPrefPlayerCoin );
 		if( val == 0 && !PlayerPrefs.HasKey( keyPrefPlayerCoin ) )
 		{
 			val = 10000;
@@ -78,9 +75,7 @@ public class DataManager : MonoBehaviour {
 	//game count
 	public static int GetGameCount()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefGameCount );
-		return val;
+		return PlayerPrefs.GetInt( keyPrefGameCount );
 	}
 	public static void SaveGameCount( int num )
 	{
@@ -90,9 +85,7 @@ public class DataManager : MonoBehaviour {
 	//is manual
 	public static int GetIsManual()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefIsManual );
-		return val;
+		return PlayerPrefs.GetInt( keyPrefIsManual );
 	}
 	public static void SaveIsManual( int val )
 	{
@@ -102,8 +95,7 @@ public class DataManager : MonoBehaviour {
 	//set open timer: 5,10,15,30,60
 	public static int GetOpenTimer()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefOpenTimer );
+		int val = PlayerPrefs.GetInt( keyPrefOpenTimer );
 		if( val == 0 )
 		{
 			val = 15;
@@ -118,9 +110,7 @@ public class DataManager : MonoBehaviour {
 	//is rate
 	public static int GetIsRate()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefIsRate );
-		return val;
+		return PlayerPrefs.GetInt( keyPrefIsRate );
 	}
 	public static void SaveIsRate( int val )
 	{
@@ -130,8 +120,7 @@ public class DataManager : MonoBehaviour {
 	//chip level
 	public static int GetChipLevel()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefChipLevel );
+		int val = PlayerPrefs.GetInt( keyPrefChipLevel );
 		if( val == 0 )
 		{
 			val = 1;
@@ -146,8 +135,7 @@ public class DataManager : MonoBehaviour {
 	//bgmusic
 	public static int GetValBGMusic()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefBGMusic );
+		int val = PlayerPrefs.GetInt( keyPrefBGMusic );
 		if( val == 0 && !PlayerPrefs.HasKey( keyPrefBGMusic ) )
 		{
 			val = 1;
@@ -162,8 +150,7 @@ public class DataManager : MonoBehaviour {
 	//efsound
 	public static int GetValEFSound()
 	{
-		int val;
-		val = PlayerPrefs.GetInt( keyPrefEFSound );
+		int val = PlayerPrefs.GetInt( keyPrefEFSound );
 		if( val == 0 && !PlayerPrefs.HasKey( keyPrefEFSound ) )
 		{
 			val = 1;
