@@ -68,8 +68,7 @@ public class BoardManager : MonoBehaviour
 	//find id in array
 	public int findChannelIndexById( int id )
 	{
-		int	elem = System.Array.FindIndex( channelBoard, c => c.id == id );
-		return elem;
+		return System.Array.FindIndex( channelBoard, c => c.id == id );
 	}
 
 	/// <summary>
@@ -77,8 +76,7 @@ public class BoardManager : MonoBehaviour
 	/// </summary>
 	public ChannelBoard findChannelById( int id )
 	{
-		ChannelBoard elem = System.Array.Find( channelBoard, c => c.id == id );
-		return elem;
+		return System.Array.Find( channelBoard, c => c.id == id );
 	}
 
 	private void BoardSetup()
@@ -94,21 +92,21 @@ public class BoardManager : MonoBehaviour
 	//add chips to board
 	public void AddChipsToChannel( int cId, int amount )
 	{
-		int id = findChannelIndexById( cId );
-		int pc = channelBoard[id].pChips;
+		int index = findChannelIndexById( cId );
+		int pc = channelBoard[index].pChips;
 
 		// The first chips placed on an empty slot also reveal its object. Later additions only
 		// update the total and its text.
 		if(pc <= 0)
 		{
-			pc = channelBoard[id].pChips += amount;
-			channelBoard[id].channelObj.SetActive(true);
-			channelBoard[id].textChips.text = GetBoardStringFormat( pc );
+			pc = channelBoard[index].pChips += amount;
+			channelBoard[index].channelObj.SetActive(true);
+			channelBoard[index].textChips.text = GetBoardStringFormat( pc );
 		}
 		else
 		{
-			pc = channelBoard[id].pChips += amount;
-			channelBoard[id].textChips.text = GetBoardStringFormat( pc );
+			pc = channelBoard[index].pChips += amount;
+			channelBoard[index].textChips.text = GetBoardStringFormat( pc );
 		}
 	}
 
@@ -134,22 +132,22 @@ public class BoardManager : MonoBehaviour
 	//remove chips from board
 	public void RemoveChipsFromChannel( int cid, int chips )
 	{
-		int id = findChannelIndexById( cid );
-		int rc = channelBoard[id].pChips;
+		int index = findChannelIndexById( cid );
+		int rc = channelBoard[index].pChips;
 
 		if(rc > 0)
 		{
-			rc = channelBoard[id].pChips -= chips;
-			channelBoard[id].textChips.text = GetBoardStringFormat( rc );
+			rc = channelBoard[index].pChips -= chips;
+			channelBoard[index].textChips.text = GetBoardStringFormat( rc );
 			//deactivate channel when < 0
 			if(rc <= 0)
 			{
-				channelBoard[id].channelObj.SetActive(false);
+				channelBoard[index].channelObj.SetActive(false);
 			}
 		}
 		else
 		{
-			channelBoard[id].channelObj.SetActive(false);
+			channelBoard[index].channelObj.SetActive(false);
 		}
 	}
 

@@ -990,8 +990,7 @@ public class GameManager : MonoBehaviour
     public int FindChipIndexById(int id)
     {
         // Returns -1 if no chip has this id, and UpdateChipTypeUI will then fail indexing with it.
-        int selectedId = Array.FindIndex(myChips, c => c.id == id);
-        return selectedId;
+        return Array.FindIndex(myChips, c => c.id == id);
     }
 
     public int FindChipIdByValue(int val)
@@ -1046,8 +1045,7 @@ public class GameManager : MonoBehaviour
 
     public void ChangeSelectedChipsByBtn(int id)
     {
-        int selectedIndex = FindChipIndexById(id);
-        UpdateChipTypeUI(selectedIndex);
+        UpdateChipTypeUI(FindChipIndexById(id));
     }
 
     //PayMoney

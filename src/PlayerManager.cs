@@ -66,15 +66,13 @@ public class PlayerManager : MonoBehaviour {
 	/// </summary>
 	public int FindPlayerSlotIndexById(int id){
 		
-		int rsIndex = Array.FindIndex (players, c => c.id == id);
-			return rsIndex;
+		return Array.FindIndex (players, c => c.id == id);
 	}
 
 	public int FindPlayerSlotIndexByPId(int id){
 		
 		// Passing 0 finds the first empty slot.
-		int rsIndex = Array.FindIndex (players, c => c.pid == id);
-		return rsIndex;
+		return Array.FindIndex (players, c => c.pid == id);
 	}
 
 	/// <summary>
