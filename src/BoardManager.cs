@@ -158,18 +158,15 @@ public class BoardManager : MonoBehaviour
 	private string GetBoardStringFormat( int val )
 	{
 		string newVal = string.Empty;
-		float toVal = (float)val;
-		float athis = 0;
+		float toVal = val;
 
 		if( val >= 1000000 )
 		{
-			athis = toVal / 1000000;
-			newVal = athis.ToString() + "M";
+			newVal = ( toVal / 1000000 ).ToString() + "M";
 		}
 		else if( val >= 10000 )
 		{
-			athis = toVal / 1000;
-			newVal = athis.ToString() + "K";
+			newVal = ( toVal / 1000 ).ToString() + "K";
 		}
 		else
 		{
