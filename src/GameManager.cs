@@ -199,8 +199,7 @@ public class GameManager : MonoBehaviour
         panelMDGameOver.SetActive(false);
 
         highScore = DataManager.GetHighScore();
-        int isM = DataManager.GetIsManual();
-        isManual = (isM == 1) ? true : false;
+        isManual = DataManager.GetIsManual() == 1;
         maxTime = DataManager.GetOpenTimer();
 
         txtProfit.enabled = false;
@@ -273,15 +272,13 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            int loopSize = totalHistory - 1;
-            for (int i = 0, j = loopSize; i < j; i++)
+            for (int i = 0; i < totalHistory - 1; i++)
             {
-                int iSum = i + 1;
-                kratipScript.historyResults[i].rstDice1.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[iSum].rstDice1.GetComponent<SpriteRenderer>().sprite;
-                kratipScript.historyResults[i].rstDice2.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[iSum].rstDice2.GetComponent<SpriteRenderer>().sprite;
-                kratipScript.historyResults[i].rstDice3.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[iSum].rstDice3.GetComponent<SpriteRenderer>().sprite;
+                kratipScript.historyResults[i].rstDice1.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[i + 1].rstDice1.GetComponent<SpriteRenderer>().sprite;
+                kratipScript.historyResults[i].rstDice2.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[i + 1].rstDice2.GetComponent<SpriteRenderer>().sprite;
+                kratipScript.historyResults[i].rstDice3.GetComponent<SpriteRenderer>().sprite = kratipScript.historyResults[i + 1].rstDice3.GetComponent<SpriteRenderer>().sprite;
             }
-            int p = (totalHistory - 1);
+            int p = totalHistory - 1;
             kratipScript.historyResults[p].rstDice1.GetComponent<SpriteRenderer>().sprite = dices[numRnd1].imgShow;
             kratipScript.historyResults[p].rstDice2.GetComponent<SpriteRenderer>().sprite = dices[numRnd2].imgShow;
             kratipScript.historyResults[p].rstDice3.GetComponent<SpriteRenderer>().sprite = dices[numRnd3].imgShow;
@@ -294,8 +291,7 @@ public class GameManager : MonoBehaviour
         if (totalPayChips > 0)
         {
             pPayChipListTemp.Clear();
-            int size = pPayChipList.Count;
-            for (int i = 0; i < size; i++)
+            for (int i = 0; i < pPayChipList.Count; i++)
             {
                 pPayChipListTemp.Add(pPayChipList[i]);
             }
@@ -513,24 +509,24 @@ public class GameManager : MonoBehaviour
 
             if(timerShake < secondToShake)
             {
-                Vector3 kratipObj = kratipScript.kratipObj.transform.localEulerAngles;
+                Vector3 angles = kratipScript.kratipObj.transform.localEulerAngles;
                 // Euler z counts up from 0 to 360, so after a small negative turn it reads near
                 // 360, above 30. That sends it into the else branch, which snaps it back to 29.9
                 // and turns the direction around.
-                if (kratipObj.z < 30.0f && shakeDirection == 1)
+                if (angles.z < 30.0f && shakeDirection == 1)
                 {
-                    Vector3 target2 = new Vector3(kratipObj.x, kratipObj.y, kratipObj.z + (speedShake * Time.deltaTime));
-                    kratipScript.kratipObj.transform.localEulerAngles = target2;
+                    Vector3 target = new Vector3(angles.x, angles.y, angles.z + (speedShake * Time.deltaTime));
+                    kratipScript.kratipObj.transform.localEulerAngles = target;
                 }
-                else if (kratipObj.z < 30.0f && shakeDirection == -1)
+                else if (angles.z < 30.0f && shakeDirection == -1)
                 {
-                    Vector3 target2 = new Vector3(kratipObj.x, kratipObj.y, kratipObj.z - (speedShake * Time.deltaTime));
-                    kratipScript.kratipObj.transform.localEulerAngles = target2;
+                    Vector3 target = new Vector3(angles.x, angles.y, angles.z - (speedShake * Time.deltaTime));
+                    kratipScript.kratipObj.transform.localEulerAngles = target;
                 }
                 else
                 {
-                    Vector3 target2 = new Vector3(kratipObj.x, kratipObj.y, 29.9f);
-                    kratipScript.kratipObj.transform.localEulerAngles = target2;
+                    Vector3 target = new Vector3(angles.x, angles.y, 29.9f);
+                    kratipScript.kratipObj.transform.localEulerAngles = target;
                     shakeDirection = shakeDirection * -1;
                 }
             }
@@ -585,8 +581,7 @@ public class GameManager : MonoBehaviour
         // left it shows 4. It reads 0 in manual mode and after the roll.
         if (roundNum > 5 && !isManual)
         {
-            string txtRoundNum = (roundNum - 5) + "";
-            txtTimer.text = txtRoundNum;
+            txtTimer.text = (roundNum - 5).ToString();
         }
         else
         {
@@ -704,8 +699,7 @@ public class GameManager : MonoBehaviour
 
         pPayChipList.Clear();
 
-        int size = pPayChipListTemp.Count;
-        for (int i = 0; i < size; i++)
+        for (int i = 0; i < pPayChipListTemp.Count; i++)
         {
             PayChips(pPayChipListTemp[i].cid, pPayChipListTemp[i].chips);
         }
@@ -730,8 +724,7 @@ public class GameManager : MonoBehaviour
         }
         
         // Walks backward so RemoveAt(i) does not shift entries that have not been visited yet.
-        int lastChip = pPayChipList.Count - 1;
-        for (int i = lastChip; i >= 0; i--)
+        for (int i = pPayChipList.Count - 1; i >= 0; i--)
         {
             if(pPayChipList[i].pid == ownPlayer.id)
             {
@@ -758,14 +751,11 @@ public class GameManager : MonoBehaviour
     {
         frameCount = frameCount + 1;
 
-        int tCount = Input.touchCount;
-        if (tCount > 0)
+        if (Input.touchCount > 0)
         {
             Touch t = Input.GetTouch(0);
             Debug.Log("Touch");
-            Vector2 newPosition = new Vector2(t.position.x, t.position.y);
-
-            Vector2 worldPosition = Camera.main.ScreenToWorldPoint(newPosition);
+            Vector2 worldPosition = Camera.main.ScreenToWorldPoint(t.position);
             Debug.Log(worldPosition);
 
             // Everything inside the board area plus its outer margin counts as a bet tap. Touches
@@ -996,9 +986,8 @@ public class GameManager : MonoBehaviour
     public int FindChipIdByValue(int val)
     {
         int selected = 0;
-        int total = myChips.Length;
 
-        for (int i = 0; i < total; i++)
+        for (int i = 0; i < myChips.Length; i++)
         {
             // Assumes myChips is sorted by value, ascending. It returns the id of the last chip
             // that fits, or 0 when none fits.
@@ -1019,8 +1008,7 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        int total = myChips.Length;
-        for (int i = 0; i < total; i++)
+        for (int i = 0; i < myChips.Length; i++)
         {
             if(i == index)
             {
@@ -1036,8 +1024,7 @@ public class GameManager : MonoBehaviour
 
     private void ClearChipTypeUI()
     {
-        int total = myChips.Length;
-        for (int i = 0; i < total; i++)
+        for (int i = 0; i < myChips.Length; i++)
         {
             myChips[i].btnChip.image.sprite = myChips[i].image;
         }
