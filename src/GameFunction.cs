@@ -45,14 +45,12 @@ public class GameFunction : MonoBehaviour
 	{
 		highScore = DataManager.GetHighScore ();
 		playerCoin = DataManager.GetPlayerCoin ();
-		int val = DataManager.GetIsManual ();
-		isManual = val == 1 ? true : false;
+		isManual = DataManager.GetIsManual () == 1;
 		mnTimer = DataManager.GetOpenTimer ();
 		chipLevel = DataManager.GetChipLevel ();
 		valMusic = DataManager.GetValBGMusic ();
 		valEfSound = DataManager.GetValEFSound ();
-		int panelId = ApplicationModel.PanelShow;
-		SwitchPanel (panelId);
+		SwitchPanel (ApplicationModel.PanelShow);
 		// Starts hidden; Update shows it when a rewarded video is ready.
 		btnWatchRewardVideo.gameObject.SetActive (false);
 		valRate = DataManager.GetIsRate ();

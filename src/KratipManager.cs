@@ -37,8 +37,7 @@ public class KratipManager : MonoBehaviour {
 		currentResult.rstDice2.SetActive(false);
 		currentResult.rstDice3.SetActive(false);
 
-		int hrLength = historyResults.Length;
-		for (int i = 0; i < hrLength; i++) {
+		for (int i = 0; i < historyResults.Length; i++) {
 			historyResults [i].rstDice1.SetActive (false);
 			historyResults [i].rstDice2.SetActive (false);
 			historyResults [i].rstDice3.SetActive (false);
