@@ -84,7 +84,6 @@ public class PlayerManager : MonoBehaviour {
 		ownPlayerSlot.pid = playerId;
 		ownPlayerSlot.txtPName.text = ownPlayer.name;
 		ownPlayerSlot.txtPName.GetComponent<MeshRenderer> ().enabled = true;
-		Sprite img = Resources.Load <Sprite>("minato");
 		ownPlayerSlot.imgPlayer.GetComponent<SpriteRenderer>().sprite = sampleImage ;
 		ownPlayerSlot.txtPChips.text = ownPlayer.chips.ToString();
 		ownPlayerSlot.txtPChips.GetComponent<MeshRenderer> ().enabled = true;

@@ -289,12 +289,6 @@ namespace UnityEngine
 		public static bool HasKey (string key) { return ints.ContainsKey (key); }
 	}
 
-	public static class Resources
-	{
-		// Nothing ships as a resource here: every load is a blank placeholder of that name.
-		public static T Load<T> (string path) where T : Object, new() { return new T { name = path }; }
-	}
-
 	/// <summary>
 	/// The host's side of the stand-in: buildScene builds a scene by name, Frame runs one frame.
 	/// </summary>
